@@ -63,7 +63,7 @@ namespace Velvaria.Common.Regex {
     List<int> labelStarts = new List<int>();
     List<int> labelEnds = new List<int>();
     while (true) {
-      int runEnd = SkipChars(text, pos, textEnd, "\0\u0001\0\u000c\u0001\niE");
+      int runEnd = SkipChars(text, pos, textEnd, "\0\u0002\n-.\0\u0002\u0004\u0005\u0003\u0001\u0006\t\u0013\0");
       if (runEnd == pos || runEnd >= textEnd || text[runEnd] != '.')
         break;
       labelStarts.Add(pos);
@@ -73,7 +73,7 @@ namespace Velvaria.Common.Regex {
     if (labelStarts.Count == 0)
       return;
 
-    int hostEnd = SkipChars(text, pos, textEnd, "\0\u0001\0\u000c\u0001\niE");
+    int hostEnd = SkipChars(text, pos, textEnd, "\0\u0002\n-.\0\u0002\u0004\u0005\u0003\u0001\u0006\t\u0013\0");
     if (hostEnd == pos) {
       if (labelStarts.Count < 2)
         return;
@@ -87,7 +87,7 @@ namespace Velvaria.Common.Regex {
     int pathStart = -1;
     if (pos < textEnd && text[pos] == '/') {
       pathStart = pos;
-      pos = SkipChars(text, pos + 1, textEnd, "\0\u0001\0\u000c\u0001\niC");
+      pos = SkipChars(text, pos + 1, textEnd, "\0\n\n !%'-0=>?@\0\u0002\u0004\u0005\u0003\u0001\u0006\t\u0013\0");
     }
 
     if (secureStart >= 0)
