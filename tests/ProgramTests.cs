@@ -52,5 +52,17 @@ namespace Tests
             Assert.Equal("https://example.com/a", urlPattern.Match("see https://example.com/a").Value);
             Assert.DoesNotMatch(urlPattern, "no address here, not even http://localhost");
         }
+
+        [Fact]
+        public void RegExPerformanceTipsCountsTheValidUrlsTenTimes()
+        {
+            string folder = NewFolder("Urls.txt", "http://www.example.com\nhttps://example.org/a?b=c\nwww.example.com\nftp://example.com\nhttp://intranet\n");
+            string output = RunEntryPoint("RegExPerformanceTips", folder);
+
+            Assert.Equal(Enumerable.Range(0, 10).Select(i => "Test Number " + i),
+                Regex.Matches(output, "Test Number \\d+").Select(m => m.Value));
+            Assert.Equal(Enumerable.Repeat("2", 10),
+                Regex.Matches(output, "Valid Urls Count (\\d+) ,").Select(m => m.Groups[1].Value));
+        }
     }
 }
