@@ -64,5 +64,19 @@ namespace Tests
             Assert.Equal(Enumerable.Repeat("2", 10),
                 Regex.Matches(output, "Valid Urls Count (\\d+) ,").Select(m => m.Groups[1].Value));
         }
+
+        [Fact]
+        public void RegexTips2CountsTheSameUrlsInAllFortyRuns()
+        {
+            string withUrls = NewFolder("LoremIpsum.txt", "Lorem http://www.example.com ipsum\ndolor https://example.org/a/b, sit http://x-y.net.\n");
+            string withoutUrls = NewFolder("LoremIpsum.txt", "Lorem ipsum dolor sit amet, http://localhost.\n");
+
+            foreach ((string folder, string count) in new[] { (withUrls, "3"), (withoutUrls, "0") })
+            {
+                string output = RunEntryPoint("RegexTips2", folder);
+                Assert.Equal(Enumerable.Repeat(count, 40),
+                    Regex.Matches(output, "Bulunan eşleşme sayısı (\\d+)\\.Toplam süre \\d+").Select(m => m.Groups[1].Value));
+            }
+        }
     }
 }
