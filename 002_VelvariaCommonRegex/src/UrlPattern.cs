@@ -10,19 +10,19 @@ namespace Velvaria.Common.Regex {
       public UrlPattern() {
           pattern = "http(s)?://([\\w-]+\\.)+[\\w-]+(/[\\w- ./?%&=]*)?";
           roptions = System.Text.RegularExpressions.RegexOptions.Multiline;
-          factory = new UrlPatternFactory1();
+          factory = new UrlPatternFactory();
           capsize = 4;
           InitializeReferences();
       }
     }
 
-    internal class UrlPatternFactory1 : System.Text.RegularExpressions.RegexRunnerFactory {
+    internal class UrlPatternFactory : System.Text.RegularExpressions.RegexRunnerFactory {
         protected override RegexRunner CreateInstance() {
-            return new UrlPatternRunner1();
+            return new UrlPatternRunner();
         }
     }
 
-    internal class UrlPatternRunner1 : System.Text.RegularExpressions.RegexRunner {
+    internal class UrlPatternRunner : System.Text.RegularExpressions.RegexRunner {
         protected override void InitTrackCount() {
             runtrackcount = 20;
         }
