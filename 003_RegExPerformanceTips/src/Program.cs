@@ -27,8 +27,7 @@ namespace RegExPerformanceTips
             int count = 0;
             foreach (var url in urls)
             {
-                bool isValid = IsValid(urlPattern, url);
-                if (isValid)
+                if (IsValid(urlPattern, url))
                     count++;
             }
             sw.Stop();
@@ -41,8 +40,7 @@ namespace RegExPerformanceTips
             // the timing in Process includes that cost.
             var regex = new Regex(pattern);
             // IsMatch is unanchored, so an address passes if any substring matches the pattern.
-            bool isMatch = regex.IsMatch(content);
-            return isMatch;
+            return regex.IsMatch(content);
         }
     }
 }
